@@ -27,8 +27,8 @@ public class BoxCtrl_multi : MonoBehaviour {
 
     public bool directionChosen;
 
-    public PhotonInit script;
-    public PhotonInit2 script2;
+    public MapMult script;
+    public MapMult script2;
 
     public Transform targetStar;
 
@@ -65,11 +65,11 @@ public class BoxCtrl_multi : MonoBehaviour {
 
         if (MenuCtrl.multmode == 1)
         {
-            script = GameObject.Find("PhotonInit").GetComponent<PhotonInit>();
+            script = GameObject.Find("PhotonInit").GetComponent<MapMult>();
         }
         else if (MenuCtrl.multmode == 2)
         {
-            script2 = GameObject.Find("PhotonInit").GetComponent<PhotonInit2>();
+            script2 = GameObject.Find("PhotonInit").GetComponent<MapMult>();
         }
 
         gameUI = GameObject.Find("GameUI").GetComponent<UICtrl>();

@@ -1,0 +1,3 @@
+public class BoxCtrl2 : SingleBoxCtrl<BoxCtrl2>
+{
+}

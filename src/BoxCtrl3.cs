@@ -1,0 +1,3 @@
+public class BoxCtrl3 : SingleBoxCtrl<BoxCtrl3>
+{
+}

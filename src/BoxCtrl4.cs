@@ -1,0 +1,3 @@
+public class BoxCtrl4 : SingleBoxCtrl<BoxCtrl4>
+{
+}

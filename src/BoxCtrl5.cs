@@ -1,0 +1,3 @@
+public class BoxCtrl5 : SingleBoxCtrl<BoxCtrl5>
+{
+}

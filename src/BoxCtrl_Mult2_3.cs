@@ -1,0 +1,3 @@
+public class BoxCtrl_Mult2_3 : MultBoxCtrl<BoxCtrl_Mult2_3>
+{
+}
