@@ -131,6 +131,7 @@ public static class Player
         MethodInfo method = script.GetType().GetMethod(parts[1]);
         object[] values = method.GetParameters().Select((p, i) => Convert.ChangeType(args[i], p.ParameterType)).ToArray();
         Engine.Invoke(script, method, values);
+        if (Scenes.buttonCloses.TryGetValue(target, out string popup)) Scenes.placeholders[popup].SetActive(false);
     }
 
     static MonoBehaviour Find(string className) =>
@@ -167,14 +168,17 @@ public static class Player
         if (!paused) Engine.Frames(frames);
     }
 
-    /// <summary>Frames until one passes without a scene load (at least two, so a new scene has started).</summary>
+    /// <summary>
+    /// The time a player takes before the next tap (0.3 s), and on until a frame passes without a
+    /// scene load, so a new scene has started.
+    /// </summary>
     static void Settle()
     {
-        for (int n = 0; n < 50 && !paused; n++)
+        for (int n = 0; n < 200 && !paused; n++)
         {
             long loads = Engine.loads;
             Engine.Frame();
-            if (n >= 1 && loads == Engine.loads) break;
+            if (n >= 14 && loads == Engine.loads) break;
         }
     }
 

@@ -13,6 +13,9 @@ public static class Scenes
     /// <summary>The placeholders of the scene now loaded, by name.</summary>
     public static readonly Dictionary<string, GameObject> placeholders = new Dictionary<string, GameObject>();
 
+    /// <summary>Buttons that also close their popup, as their click lists do.</summary>
+    public static readonly Dictionary<string, string> buttonCloses = new Dictionary<string, string> { ["Map.YesTouch"] = "popupguide" };
+
     public static void Register()
     {
         Engine.scenes["MenuScene"] = () =>

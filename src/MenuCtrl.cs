@@ -333,9 +333,9 @@ public class MenuCtrl : MonoBehaviour
 					// which is A class.
 					float rate = (float)user_win / (float)(user_win + user_lose);
 
-					if(rate >= 0.7){
+					if(rate >= 0.7f){
 						EncryptedPlayerPrefs.SetString("CLASS","A class");
-					}else if(rate < 0.7 && rate >= 0.5){
+					}else if(rate < 0.7f && rate >= 0.5){
 						EncryptedPlayerPrefs.SetString("CLASS","B class");
 					}else if(rate < 0.5){
 						EncryptedPlayerPrefs.SetString("CLASS","C class");
