@@ -15,7 +15,6 @@ namespace UnityEngine
         public static Vector2 operator *(Vector2 a, float f) => new Vector2(a.x * f, a.y * f);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-        public override string ToString() => $"({x:0.0}, {y:0.0})";
     }
 
     public struct Vector3
@@ -29,7 +28,6 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
         public static Vector3 operator *(Vector3 a, float f) => new Vector3(a.x * f, a.y * f, a.z * f);
         public static float Distance(Vector3 a, Vector3 b) { Vector3 d = a - b; return (float)Math.Sqrt(d.x * d.x + d.y * d.y + d.z * d.z); }
-        public override string ToString() => $"({x:0.0}, {y:0.0}, {z:0.0})";
     }
 
     /// <summary>Only rotations about z are used: angle in degrees.</summary>
@@ -53,7 +51,7 @@ namespace UnityEngine
         public static int Range(int min, int max) => rng.Next(min, max);
     }
 
-    public struct LayerMask { public int value; }
+    public struct LayerMask { }
 
     public struct Ray
     {
@@ -64,9 +62,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public float distance;
-        public Vector3 point;
-        public Transform transform => collider.transform;
     }
 
     public class Camera
@@ -102,7 +97,7 @@ namespace UnityEngine
                 if (Slab(origin, direction, min, max, out float d) && d <= best)
                 {
                     best = d;
-                    hitInfo = new RaycastHit { collider = c, distance = d, point = origin + direction * d };
+                    hitInfo = new RaycastHit { collider = c };
                 }
             }
             return hitInfo.collider != null;

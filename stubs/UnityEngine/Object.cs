@@ -12,9 +12,9 @@ namespace UnityEngine
     {
         public string name;
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Component
         {
-            GameObject source = original as GameObject ?? ((Component)(object)original).gameObject;
+            GameObject source = original.gameObject;
             GameObject clone = new GameObject(source.name + "(Clone)", false) { tag = source.tag, activeSelf = source.activeSelf };
             foreach (Component c in source.components)
             {
@@ -25,7 +25,7 @@ namespace UnityEngine
             clone.transform.position = position;
             clone.transform.rotation = rotation;
             Engine.AddToScene(clone);
-            return original is GameObject ? (T)(object)clone : (T)(object)clone.components.First(c => c.GetType() == original.GetType());
+            return (T)clone.components.First(c => c.GetType() == original.GetType());
         }
 
         /// <summary>Marks the object or component; it goes at the end of the frame.</summary>
@@ -71,18 +71,14 @@ namespace UnityEngine
         {
             T c = new T { gameObject = this };
             components.Add(c);
-            if (Engine.IsLive(this)) Engine.Awaken(this);
+            Engine.Awaken(this);
             return c;
         }
 
         /// <summary>Calls the named method on every behaviour of this object.</summary>
         public void SendMessage(string methodName, SendMessageOptions options)
         {
-            bool found = false;
-            foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToList())
-                found |= Engine.Send(b, methodName);
-            if (!found && options == SendMessageOptions.RequireReceiver)
-                Debug.Log("SendMessage " + methodName + " has no receiver");
+            foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToList()) Engine.Send(b, methodName);
         }
 
         public static GameObject Find(string name) => Engine.SceneObjects().FirstOrDefault(g => g.activeSelf && g.name == name);
@@ -95,7 +91,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         internal bool removed;
         public Transform transform => gameObject.transform;
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public T GetComponent<T>() where T : class => gameObject.GetComponent<T>();
         public bool CompareTag(string t) => gameObject.tag == t;
 

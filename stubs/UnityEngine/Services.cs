@@ -49,7 +49,6 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static string loadedLevelName => Engine.loadedLevel;
         /// <summary>A setting the host changes (the player's offline / online).</summary>
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         /// <summary>Deferred to the end of the frame; the last call wins.</summary>
@@ -92,10 +91,8 @@ namespace UnityEngine
 
     public class LocalUser
     {
-        public bool authenticated;
         public void Authenticate(Action<bool> callback)
         {
-            authenticated = true;
             Debug.Log("Social: signed in");
             callback(true);
         }
