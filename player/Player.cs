@@ -188,7 +188,7 @@ public static class Player
         Dictionary<string, string> state = new Dictionary<string, string>();
         state["scene"] = Engine.loadedLevel;
         state["open"] = string.Join(", ", Scenes.placeholders.Values
-            .Where(g => g.active && g.GetComponent<Text>() == null && g.GetComponent<InputField>() == null && Engine.SceneObjects().Contains(g))
+            .Where(g => g.active && g.GetComponent<Text>() == null && g.GetComponent<InputField>() == null)
             .Select(g => g.name));
         foreach (GameObject g in Engine.SceneObjects())
         {

@@ -57,6 +57,11 @@ public static class Scenes
             return ctrl;
         });
         Engine.scenes["StarScene"] = () => { };
+        foreach (string name in Engine.scenes.Keys.ToList())
+        {
+            Action build = Engine.scenes[name];
+            Engine.scenes[name] = () => { placeholders.Clear(); build(); };
+        }
     }
 
     static void Multi(Func<GameObject, Component> firstBall)
@@ -137,7 +142,7 @@ public static class Scenes
 
     static GameObject Placeholder(string name, bool active)
     {
-        if (placeholders.TryGetValue(name, out GameObject g) && Engine.SceneObjects().Contains(g)) return g;
+        if (placeholders.TryGetValue(name, out GameObject g)) return g;
         g = new GameObject(name.Split(' ')[0]);
         g.SetActive(active);
         return placeholders[name] = g;

@@ -141,13 +141,11 @@ namespace UnityEngine
                 if (!b.gameObject.destroyed && !b.removed) Send(b, method, args);
         }
 
-        /// <summary>Calls the named method if the behaviour has one; false when it has none.</summary>
-        public static bool Send(MonoBehaviour b, string method, params object[] args)
+        /// <summary>Calls the named method if the behaviour has one.</summary>
+        public static void Send(MonoBehaviour b, string method, params object[] args)
         {
             MethodInfo m = FindMethod(b.GetType(), method, -1);
-            if (m == null) return false;
-            Invoke(b, m, m.GetParameters().Length == 0 ? null : args);
-            return true;
+            if (m != null) Invoke(b, m, m.GetParameters().Length == 0 ? null : args);
         }
 
         public static void Invoke(MonoBehaviour b, MethodInfo m, object[] args) => Guard(() => m.Invoke(b, args));
