@@ -145,7 +145,7 @@ public static class PhotonOpponent
     public static void Rpc(string method, params string[] args)
     {
         foreach (PhotonView view in Engine.Components<PhotonView>())
-            foreach (MonoBehaviour b in view.gameObject.components.OfType<MonoBehaviour>().ToList())
+            foreach (MonoBehaviour b in view.gameObject.behaviours)
             {
                 MethodInfo m = Engine.FindMethod(b.GetType(), method, args.Length);
                 if (m == null || m.GetCustomAttribute<PunRPCAttribute>() == null) continue;
@@ -177,7 +177,7 @@ public class PhotonView : MonoBehaviour
     {
         PhotonOpponent.sent.Add(methodName + "(" + string.Join(", ", parameters) + ")");
         if (target == PhotonTargets.All)
-            foreach (MonoBehaviour b in gameObject.components.OfType<MonoBehaviour>().ToList())
+            foreach (MonoBehaviour b in gameObject.behaviours)
                 Engine.Send(b, methodName, parameters);
     }
 

@@ -52,7 +52,7 @@ namespace UnityEngine
         internal static void Awaken(GameObject g)
         {
             if (building || !g.activeSelf || !IsLive(g)) return;
-            foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour>().Where(b => !b.awoken).ToList())
+            foreach (MonoBehaviour b in g.behaviours.Where(b => !b.awoken))
             {
                 b.awoken = true;
                 Send(b, "Awake");
@@ -132,13 +132,12 @@ namespace UnityEngine
         }
 
         static List<MonoBehaviour> Behaviours() =>
-            scene.Where(g => g.activeSelf && !g.destroyed).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+            scene.Where(g => g.activeSelf && !g.destroyed).SelectMany(g => g.behaviours).ToList();
 
         /// <summary>Sends a message to every behaviour of the active scene objects.</summary>
         public static void Broadcast(string method, params object[] args)
         {
-            foreach (MonoBehaviour b in Behaviours())
-                if (!b.gameObject.destroyed && !b.removed) Send(b, method, args);
+            foreach (MonoBehaviour b in Behaviours()) Send(b, method, args);
         }
 
         /// <summary>Calls the named method if the behaviour has one.</summary>

@@ -54,6 +54,7 @@ namespace UnityEngine
         }
 
         public bool active { get => activeSelf; set => SetActive(value); }
+        internal List<MonoBehaviour> behaviours => components.OfType<MonoBehaviour>().ToList();
         public GameObject gameObject => this;
 
         public void SetActive(bool value)
@@ -78,7 +79,7 @@ namespace UnityEngine
         /// <summary>Calls the named method on every behaviour of this object.</summary>
         public void SendMessage(string methodName, SendMessageOptions options)
         {
-            foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToList()) Engine.Send(b, methodName);
+            foreach (MonoBehaviour b in behaviours) Engine.Send(b, methodName);
         }
 
         public static GameObject Find(string name) => Engine.SceneObjects().FirstOrDefault(g => g.activeSelf && g.name == name);
