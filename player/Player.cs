@@ -50,7 +50,7 @@ public static class Player
         }
     }
 
-    /// <summary>Runs one command and prints what changed; false once the command is quit.</summary>
+    /// <summary>Runs one command and prints what changed; false once the command or a script quits.</summary>
     public static bool Execute(string line)
     {
         string[] words = Split(line);
@@ -106,7 +106,7 @@ public static class Player
                 return true;
         }
         PrintChanges();
-        return true;
+        return !Engine.quit;
     }
 
     static void Net(string what, string[] args)

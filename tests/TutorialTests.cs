@@ -58,7 +58,7 @@ public class TutorialTests
     public void AppExitQuits()
     {
         Play.Launch();
-        Play.Do("press Map_tuto.AppExit");
+        Assert.False(Player.Execute("press Map_tuto.AppExit"));
         Assert.True(Play.Logged("Application.Quit"));
     }
 }

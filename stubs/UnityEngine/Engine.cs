@@ -23,6 +23,8 @@ namespace UnityEngine
         public static double time;
         /// <summary>Scene loads so far.</summary>
         public static long loads;
+        /// <summary>Set by Application.Quit: the game has ended.</summary>
+        public static bool quit;
         /// <summary>Engine-side work queued for the start of the next frame (network callbacks).</summary>
         public static readonly List<Action> nextFrame = new List<Action>();
 
@@ -64,7 +66,7 @@ namespace UnityEngine
         {
             scenes.Clear(); log.Clear(); errors.Clear(); nextFrame.Clear();
             scene.Clear(); routines.Clear(); pendingDestroy.Clear();
-            pendingLevel = null; loadedLevel = ""; frame = 0; time = 0;
+            pendingLevel = null; loadedLevel = ""; frame = 0; time = 0; quit = false;
             Input.EndFrame();
         }
 

@@ -54,7 +54,7 @@ namespace UnityEngine
         /// <summary>Deferred to the end of the frame; the last call wins.</summary>
         public static void LoadLevel(string name) { Engine.pendingLevel = name; }
         public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
-        public static void Quit() { Debug.Log("Application.Quit"); }
+        public static void Quit() { Debug.Log("Application.Quit"); Engine.quit = true; }
     }
 
     /// <summary>In memory, and in a file once the host names one, so a later launch sees the values.</summary>
