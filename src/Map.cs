@@ -259,7 +259,7 @@ public IEnumerator LoadScore(){
 	SplitData(www.text);
 	}
 	else{
-	Debug.Log("Error : " + www.text);
+	Debug.Log("Error : " + www.error);
 	}
 } // LoadScore
 

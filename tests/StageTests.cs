@@ -89,6 +89,11 @@ public class StageTests
         Assert.Equal("2,2", Play.Shown("BALL"));
         Assert.True(Play.Open("popupgame"));
         Assert.True(Play.Logged("Interstitial shown: ca-app-pub-XXXXXXXXXXXXXXXX/XXXXXXXXXX"));
+
+        Play.Menu();
+        Play.Stage(81);
+        Play.Do("swipe BALL right", "swipe BALL down", "swipe BALL right");
+        Assert.Equal("6,14", Play.Shown("BALL"));
     }
 
     [Fact]
