@@ -1310,7 +1310,7 @@ public void setStageLevel () {
 			starArr = new int[,]{{2,9}};
 			ballArr = new int[,]{{1,2},{2,6}};
 			warp_1 = new int[,]{{5,0}};
-			warp_2 = new int[,]{{6,15}};
+			warp_2 = new int[,]{{6,14}};
 			MakeWarp();
 		}
 		else if(stage == 82){
