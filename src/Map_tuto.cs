@@ -499,15 +499,16 @@ public class Map_tuto : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows the hint for the next step and moves TUTO from an odd value to the following even one.
-    /// The even value stops FixedUpdate from starting this step again. The "up" control stays
-    /// hidden during the 0.2 s wait.
+    /// Shows the hint for the next step and moves TUTO from an odd value to the following even one
+    /// before the 0.2 s wait, so FixedUpdate starts this step only once. The "up" control stays
+    /// hidden during the wait.
     /// </summary>
     IEnumerator SetUpText()
     {
         int tutoch = EncryptedPlayerPrefs.GetInt("TUTO", 0);
         int langch = EncryptedPlayerPrefs.GetInt("LANG", 0);
         up.SetActive(false);
+        EncryptedPlayerPrefs.SetInt("TUTO", tutoch + 1);
         yield return new WaitForSeconds(0.2f);
 
         // Any LANG other than 1 or 2 leaves the texts unchanged, but TUTO still advances.

@@ -25,7 +25,8 @@ public class TutorialTests
         Play.Launch();
         Play.Do("press Map_tuto.SetEng", "swipe BALL right", "wait 1");
         Assert.Equal("2. Move to STAR", Play.Shown("text maintxt"));
-        Play.Do("swipe BALL down", "swipe BALL left", "wait 1");
+        // The next swipe comes at once: the step-3 board is built only once.
+        Play.Do("swipe BALL down", "swipe BALL left");
         Assert.Equal("3. Move blue BOX to Left", Play.Shown("text maintxt"));
         Assert.Equal("0,0", Play.Shown("BALL"));
         Assert.Equal("2,2", Play.Shown("BALL2"));
