@@ -715,8 +715,8 @@ public class Map_tuto : MonoBehaviour
                     }
                     else
                     {
-                        BoxCtrl.isWarp_1 = false;
-                        BoxCtrl.isWarp_2 = false;
+                        BoxCtrl_tuto.isWarp_1 = false;
+                        BoxCtrl_tuto.isWarp_2 = false;
                     }
                 }
 
