@@ -366,8 +366,7 @@ public class MenuCtrl : MonoBehaviour
 			
 			startxt.text = ""+star;
 			
-			Application.LoadLevel("MultiScene");
-			Application.LoadLevel("MultiScene2");
+			Multmode2 ();
 		}
 	}
 

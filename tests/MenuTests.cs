@@ -143,6 +143,7 @@ public class MenuTests
         Play.Do("press MenuCtrl.EnterMult");
         Assert.Equal(2, Play.Pref("STAR"));
         Assert.Equal("MultiScene2", Play.Scene);
+        Assert.Equal(2, MenuCtrl.multmode);
 
         Play.Menu();
         Play.Do("press MenuCtrl.Multmode1");
