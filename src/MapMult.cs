@@ -393,9 +393,9 @@ public class MapMult : MonoBehaviour
         StopCoroutine("ShowNumber");
         StopCoroutine("CheckClear");
         waiting.SetActive(false);
-        // isStart is set to true here, so an Escape press on the result screen still counts as a
+        // The round is over: isStart is cleared, so an Escape press on the result screen adds no
         // loss in Update.
-        isStart = true;
+        isStart = false;
         isIng = false;
 
         ismyClear = false;
@@ -1351,8 +1351,7 @@ public class MapMult : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.Escape))
         {
-            // Leaving with Escape while a round is running, or from the result screen, is recorded
-            // as a loss.
+            // Leaving with Escape while a round is running is recorded as a loss.
             if(isStart)
             {
                 MenuCtrl.user_lose++;

@@ -94,6 +94,8 @@ public class OnlineTests
         Assert.True(Play.Open("popupresult"));
         Assert.Equal(result, Play.Shown("text resulttxt"));
         Assert.Equal(1, Play.Pref(result));
+        Play.Do("key escape");
+        Assert.Equal(result == "LOSE" ? 1 : 0, Play.Pref("LOSE"));
     }
 
     [Fact]
