@@ -169,6 +169,11 @@ public class MenuCtrl : MonoBehaviour
 		}
 	}
 
+	// Start makes a new banner each time the menu loads, so leaving the menu releases this one.
+	void OnDestroy(){
+		bannerView.Destroy();
+	}
+
 	IEnumerator InternetFail(){
 		popupinternet.SetActive (true);
 

@@ -35,6 +35,8 @@ public class MenuTests
     {
         Play.Menu();
         Assert.True(Play.Logged("Banner shown: AD_UNIT_ID_PLACEHOLDER"));
+        Play.Do("press MenuCtrl.LoadStarScene");
+        Assert.True(Play.Logged("Banner destroyed: AD_UNIT_ID_PLACEHOLDER"));
     }
 
     [Fact]

@@ -22,6 +22,7 @@ namespace GoogleMobileAds.Api
         public BannerView(string adUnitId, AdSize size, AdPosition position) { unitId = adUnitId; }
         public void LoadAd(AdRequest request) { Debug.Log("Banner loaded: " + unitId); }
         public void Show() { Debug.Log("Banner shown: " + unitId); }
+        public void Destroy() { Debug.Log("Banner destroyed: " + unitId); }
     }
 
     public class InterstitialAd

@@ -1,5 +1,5 @@
 // Stand-in for the engine (Unity): the scene list, the frame loop, coroutines and the messages
-// (Awake, Start, FixedUpdate, Update, ...) that the engine sends to scripts, private ones too. The
+// (Awake, Start, FixedUpdate, Update, OnDestroy, ...) that the engine sends to scripts, private ones too. The
 // host (player/ or a test) registers how each scene is built and runs the frames. Not the engine.
 using System;
 using System.Collections;
@@ -70,7 +70,7 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
-        /// <summary>Replaces the scene now: scene objects go, the new ones are built and woken.</summary>
+        /// <summary>Replaces the scene now: scene objects get OnDestroy and go, the new ones are built and woken.</summary>
         public static void LoadScene(string name)
         {
             if (!scenes.TryGetValue(name, out Action build))
@@ -78,6 +78,7 @@ namespace UnityEngine
                 Debug.Log("Scene '" + name + "' couldn't be loaded");
                 return;
             }
+            foreach (MonoBehaviour b in scene.SelectMany(g => g.behaviours).Where(b => b.awoken).ToList()) Send(b, "OnDestroy");
             foreach (GameObject g in scene) g.destroyed = true;
             foreach (Coroutine c in routines) c.done = true;
             scene.Clear(); routines.Clear(); pendingDestroy.Clear();
