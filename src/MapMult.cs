@@ -150,7 +150,8 @@ public class MapMult : MonoBehaviour
 
     /// <summary>
     /// The key table must be filled before any EncryptedPlayerPrefs read below. Any earlier Photon
-    /// connection is dropped so ConnectUsingSettings starts a clean session.
+    /// connection is dropped first, and ConnectUsingSettings waits for OnDisconnectedFromPhoton, so it
+    /// starts a clean session.
     /// </summary>
     void Start()
     {
@@ -186,7 +187,10 @@ public class MapMult : MonoBehaviour
         {
             PhotonNetwork.Disconnect();
         }
-        PhotonNetwork.ConnectUsingSettings(version);
+        else
+        {
+            PhotonNetwork.ConnectUsingSettings(version);
+        }
         userId = EncryptedPlayerPrefs.GetString("USERID", "Default");
         userClass = EncryptedPlayerPrefs.GetString("CLASS", "C class");
         mult_win = EncryptedPlayerPrefs.GetInt("WIN", 0);
@@ -235,6 +239,15 @@ public class MapMult : MonoBehaviour
         isyouTimeover = false;
     }
 
+
+    /// <summary>
+    /// A disconnect takes a round trip and no connect can start before it ends, so the connect
+    /// waits for it here: Start's own, or one from the menu still under way.
+    /// </summary>
+    void OnDisconnectedFromPhoton()
+    {
+        PhotonNetwork.ConnectUsingSettings(version);
+    }
 
     void OnJoinedLobby()
     {

@@ -27,6 +27,11 @@ public class OnlineTests
         Assert.Equal("in room, master, players Kim", Play.Shown("photon"));
         Assert.True(Play.Open("popupwait"));
 
+        Play.Menu("USERID=Kim");
+        PhotonNetwork.ConnectUsingSettings("v1.0");
+        Play.Do("press MenuCtrl.MultiPlay");
+        Assert.Equal("in room, master, players Kim", Play.Shown("photon"));
+
         Play.Do("net full");
         Assert.Equal("Server is Full..", Play.Shown("text popupwait_txt"));
         Play.Do("wait 1.5");

@@ -44,16 +44,21 @@ public static class PhotonNetwork
     public static bool connected;
     public static PhotonPlayer player = new PhotonPlayer { ID = 1 };
     internal static string room;
-    internal static bool master, opponentIn;
+    internal static bool master, opponentIn, disconnecting;
 
     public static PhotonPlayer[] playerList =>
         room == null ? new PhotonPlayer[0] : opponentIn ? new[] { player, PhotonOpponent.player } : new[] { player };
     public static bool isMasterClient => room != null && master;
     public static bool isNonMasterClientInRoom => room != null && !master;
 
-    /// <summary>Connected next frame: OnConnectedToMaster, then OnJoinedLobby.</summary>
+    /// <summary>Connected next frame: OnConnectedToMaster, then OnJoinedLobby. Refused while a disconnect is under way.</summary>
     public static void ConnectUsingSettings(string gameVersion)
     {
+        if (disconnecting)
+        {
+            Debug.Log("ConnectUsingSettings failed: still disconnecting");
+            return;
+        }
         Engine.nextFrame.Add(() =>
         {
             connected = true;
@@ -62,8 +67,18 @@ public static class PhotonNetwork
         });
     }
 
+    /// <summary>No longer connected at once; the disconnect ends next frame with OnDisconnectedFromPhoton.</summary>
     public static void Disconnect()
     {
+        if (connected)
+        {
+            disconnecting = true;
+            Engine.nextFrame.Add(() =>
+            {
+                disconnecting = false;
+                Engine.Broadcast("OnDisconnectedFromPhoton");
+            });
+        }
         connected = false;
         room = null;
         master = opponentIn = false;
