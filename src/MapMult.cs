@@ -100,9 +100,9 @@ public class MapMult : MonoBehaviour
     static public int mymovecount;
     static public int youmovecount;
 
-    IEnumerator couroutine;
-    IEnumerator numbercor;
-    IEnumerator countdowncoroutine;
+    IEnumerator countdownRoutine;
+    IEnumerator showNumberRoutine;
+    IEnumerator checkClearRoutine;
 
     public GameObject youmoveobj;
     public int obs_rand_1;
@@ -162,13 +162,13 @@ public class MapMult : MonoBehaviour
         EncryptedPlayerPrefs.keys[3] = "ENCRYPTION_KEY_3";
         EncryptedPlayerPrefs.keys[4] = "ENCRYPTION_KEY_4";
 
-        couroutine = Countdown();
-        numbercor = ShowNumber();
-        countdowncoroutine = CheckClear();
+        countdownRoutine = Countdown();
+        showNumberRoutine = ShowNumber();
+        checkClearRoutine = CheckClear();
 
         InitBool();
 
-        GenPos = (Vector2)Gen.transform.position;
+        GenPos = Gen.transform.position;
         BoxCtrl_Mult2_1.moveReset();
         BoxCtrl_Mult2_2.moveReset();
         BoxCtrl_Mult2_3.moveReset();
@@ -1040,8 +1040,8 @@ public class MapMult : MonoBehaviour
                             Vector2 obsPos = new Vector2(-mapSize.x / 2 * tileSize + tileSize * .5f + i * tileSize + GenPos.x,
                             -mapSize.y / 2 * tileSize + j * tileSize + GenPos.y);
 
-                            Transform fence_v = Instantiate(obsPrefab_h_r, obsPos, Quaternion.Euler(new Vector3(0, 0, 90))) as Transform;
-                            fence_v.transform.localScale = new Vector3(2f, tileSize, 5);
+                            Transform fence_h = Instantiate(obsPrefab_h_r, obsPos, Quaternion.Euler(new Vector3(0, 0, 90))) as Transform;
+                            fence_h.transform.localScale = new Vector3(2f, tileSize, 5);
                         }
                         else if (j == 0 || j == mapSize.y - 1)
                         {
@@ -1049,8 +1049,8 @@ public class MapMult : MonoBehaviour
                             -mapSize.y / 2 * tileSize + tileSize / 2 + j * tileSize + GenPos.y);
 
 
-                            Transform fence_h = Instantiate(obsPrefab_v_r, obsPos, Quaternion.identity) as Transform;
-                            fence_h.transform.localScale = new Vector3(2f, tileSize, 5);
+                            Transform fence_v = Instantiate(obsPrefab_v_r, obsPos, Quaternion.identity) as Transform;
+                            fence_v.transform.localScale = new Vector3(2f, tileSize, 5);
                         }
                         else if (obsArr[0, k, 2] == 1)
                         {
@@ -1060,10 +1060,10 @@ public class MapMult : MonoBehaviour
                             Vector2 obsPos_v = new Vector2(-mapSize.x / 2 * tileSize + i * tileSize + GenPos.x,
                             -mapSize.y / 2 * tileSize + tileSize / 2 + j * tileSize + GenPos.y);
 
-                            Transform fence_v = Instantiate(obsPrefab_h_r, obsPos_h, Quaternion.Euler(new Vector3(0, 0, 90))) as Transform;
-                            fence_v.transform.localScale = new Vector3(2f, tileSize, 5);
-                            Transform fence_h = Instantiate(obsPrefab_v_r, obsPos_v, Quaternion.identity) as Transform;
+                            Transform fence_h = Instantiate(obsPrefab_h_r, obsPos_h, Quaternion.Euler(new Vector3(0, 0, 90))) as Transform;
                             fence_h.transform.localScale = new Vector3(2f, tileSize, 5);
+                            Transform fence_v = Instantiate(obsPrefab_v_r, obsPos_v, Quaternion.identity) as Transform;
+                            fence_v.transform.localScale = new Vector3(2f, tileSize, 5);
                         }
                         else if (obsArr[0, k, 2] == 2)
                         {
@@ -1073,10 +1073,10 @@ public class MapMult : MonoBehaviour
                             Vector2 obsPos_v = new Vector2(-mapSize.x / 2 * tileSize + i * tileSize + GenPos.x,
                             -mapSize.y / 2 * tileSize + tileSize / 2 + j * tileSize + GenPos.y);
 
-                            Transform fence_v = Instantiate(obsPrefab_h_r, obsPos_h, Quaternion.Euler(new Vector3(0, 0, 90))) as Transform;
-                            fence_v.transform.localScale = new Vector3(2f, tileSize, 5);
-                            Transform fence_h = Instantiate(obsPrefab_v_r, obsPos_v, Quaternion.identity) as Transform;
+                            Transform fence_h = Instantiate(obsPrefab_h_r, obsPos_h, Quaternion.Euler(new Vector3(0, 0, 90))) as Transform;
                             fence_h.transform.localScale = new Vector3(2f, tileSize, 5);
+                            Transform fence_v = Instantiate(obsPrefab_v_r, obsPos_v, Quaternion.identity) as Transform;
+                            fence_v.transform.localScale = new Vector3(2f, tileSize, 5);
                         }
                         else if (obsArr[0, k, 2] == 3)
                         {
@@ -1086,10 +1086,10 @@ public class MapMult : MonoBehaviour
                             Vector2 obsPos_v = new Vector2(-mapSize.x / 2 * tileSize + i * tileSize + tileSize + GenPos.x,
                             -mapSize.y / 2 * tileSize + tileSize / 2 + j * tileSize + GenPos.y);
 
-                            Transform fence_v = Instantiate(obsPrefab_h_r, obsPos_h, Quaternion.Euler(new Vector3(0, 0, 90))) as Transform;
-                            fence_v.transform.localScale = new Vector3(2f, tileSize, 5);
-                            Transform fence_h = Instantiate(obsPrefab_v_r, obsPos_v, Quaternion.identity) as Transform;
+                            Transform fence_h = Instantiate(obsPrefab_h_r, obsPos_h, Quaternion.Euler(new Vector3(0, 0, 90))) as Transform;
                             fence_h.transform.localScale = new Vector3(2f, tileSize, 5);
+                            Transform fence_v = Instantiate(obsPrefab_v_r, obsPos_v, Quaternion.identity) as Transform;
+                            fence_v.transform.localScale = new Vector3(2f, tileSize, 5);
                         }
                         else if (obsArr[0, k, 2] == 4)
                         {
@@ -1099,10 +1099,10 @@ public class MapMult : MonoBehaviour
                             Vector2 obsPos_v = new Vector2(-mapSize.x / 2 * tileSize + i * tileSize + tileSize + GenPos.x,
                             -mapSize.y / 2 * tileSize + tileSize / 2 + j * tileSize + GenPos.y);
 
-                            Transform fence_v = Instantiate(obsPrefab_h_r, obsPos_h, Quaternion.Euler(new Vector3(0, 0, 90))) as Transform;
-                            fence_v.transform.localScale = new Vector3(2f, tileSize, 5);
-                            Transform fence_h = Instantiate(obsPrefab_v_r, obsPos_v, Quaternion.identity) as Transform;
+                            Transform fence_h = Instantiate(obsPrefab_h_r, obsPos_h, Quaternion.Euler(new Vector3(0, 0, 90))) as Transform;
                             fence_h.transform.localScale = new Vector3(2f, tileSize, 5);
+                            Transform fence_v = Instantiate(obsPrefab_v_r, obsPos_v, Quaternion.identity) as Transform;
+                            fence_v.transform.localScale = new Vector3(2f, tileSize, 5);
                         }
 
                     }
@@ -1187,14 +1187,12 @@ public class MapMult : MonoBehaviour
                 if (i == warp_1[0, 0] && j == warp_1[0, 1])
                 {
                     Transform warp1_tm = Instantiate(warp1, p, Quaternion.identity) as Transform;
-                    Vector2 s = new Vector2(1f / warp1_tm.localScale.x, 1f / warp1_tm.localScale.y);
-
                     warp1_tm.localScale = Vector2.one * tileSize * 0.8f;
                 }
                 else if (i == warp_2[0, 0] && j == warp_2[0, 1])
                 {
-                    Transform warp1_tm = Instantiate(warp2, p, Quaternion.identity) as Transform;
-                    warp1_tm.localScale = Vector2.one * tileSize * 0.8f;
+                    Transform warp2_tm = Instantiate(warp2, p, Quaternion.identity) as Transform;
+                    warp2_tm.localScale = Vector2.one * tileSize * 0.8f;
                 }
 
             }
@@ -1210,10 +1208,10 @@ public class MapMult : MonoBehaviour
                 // The cell centre is (i + 0.5) tiles from the board's left edge, with the board
                 // centred on GenPos. With tileSize 2 and a width of 10, column 0 sits at x = -9 +
                 // GenPos.x.
-                Vector2 temp = new Vector2(-mapSize.x / 2 * tileSize + tileSize * .5f + i * tileSize + GenPos.x,
+                Vector2 tilePos = new Vector2(-mapSize.x / 2 * tileSize + tileSize * .5f + i * tileSize + GenPos.x,
                     -mapSize.y / 2 * tileSize + tileSize * .5f + j * tileSize + GenPos.y);
 
-                Transform tile = Instantiate(tilePrefab, temp, Quaternion.identity) as Transform;
+                Transform tile = Instantiate(tilePrefab, tilePos, Quaternion.identity) as Transform;
 
                 tile.localScale = Vector2.one * tileSize;
 
@@ -1232,18 +1230,18 @@ public class MapMult : MonoBehaviour
         {
             for (int j = 0; j < mapSize.y; j++)
             {
-                Vector2 temp = new Vector2(-mapSize.x / 2 * tileSize + i * tileSize + GenPos.x,
+                Vector2 obsPos = new Vector2(-mapSize.x / 2 * tileSize + i * tileSize + GenPos.x,
                     -mapSize.y / 2 * tileSize + tileSize / 2 + j * tileSize + GenPos.y);
 
                 if (i == 0)
                 {
-                    Transform fence_v = Instantiate(obsPrefab_v_r, temp, Quaternion.identity) as Transform;
+                    Transform fence_v = Instantiate(obsPrefab_v_r, obsPos, Quaternion.identity) as Transform;
                     fence_v.transform.localScale = new Vector3(2f, tileSize, 5);
                 }
                 else if (i == mapSize.x) //끝 세로
                 {
 
-                    Transform fence_v = Instantiate(obsPrefab_v_r, temp, Quaternion.identity) as Transform;
+                    Transform fence_v = Instantiate(obsPrefab_v_r, obsPos, Quaternion.identity) as Transform;
                     fence_v.transform.localScale = new Vector3(2f, tileSize, 5);
 
                 }
@@ -1261,14 +1259,14 @@ public class MapMult : MonoBehaviour
                     }
                     if (check == 1)
                     {
-                        Transform fence_v = Instantiate(obsPrefab_v_r, temp, Quaternion.identity) as Transform;
+                        Transform fence_v = Instantiate(obsPrefab_v_r, obsPos, Quaternion.identity) as Transform;
                         fence_v.transform.localScale = new Vector3(2f, tileSize, 5);
                         check = 0;
 
                     }
                     else if (check == 0)
                     {
-                        Transform fence_v = Instantiate(obsPrefab_v_f, temp, Quaternion.identity) as Transform;
+                        Transform fence_v = Instantiate(obsPrefab_v_f, obsPos, Quaternion.identity) as Transform;
                         fence_v.transform.localScale = new Vector3(2f, tileSize, 5);
                     }
                 }
@@ -1280,17 +1278,17 @@ public class MapMult : MonoBehaviour
         {
             for (int j = 0; j <= mapSize.y; j++)
             {
-                Vector2 temp = new Vector2(-mapSize.x / 2 * tileSize + tileSize * .5f + i * tileSize + GenPos.x,
+                Vector2 obsPos = new Vector2(-mapSize.x / 2 * tileSize + tileSize * .5f + i * tileSize + GenPos.x,
                     -mapSize.y / 2 * tileSize + j * tileSize + GenPos.y);
 
                 if (j == 0)
                 {
-                    Transform fence_h = Instantiate(obsPrefab_h_r, temp, Quaternion.Euler(new Vector3(0, 0, 90))) as Transform;
+                    Transform fence_h = Instantiate(obsPrefab_h_r, obsPos, Quaternion.Euler(new Vector3(0, 0, 90))) as Transform;
                     fence_h.transform.localScale = new Vector3(2f, tileSize, 5);
                 }
                 else if (j == mapSize.y)
                 {
-                    Transform fence_h = Instantiate(obsPrefab_h_r, temp, Quaternion.Euler(new Vector3(0, 0, 90))) as Transform;
+                    Transform fence_h = Instantiate(obsPrefab_h_r, obsPos, Quaternion.Euler(new Vector3(0, 0, 90))) as Transform;
                     fence_h.transform.localScale = new Vector3(2f, tileSize, 5);
 
                 }
@@ -1305,13 +1303,13 @@ public class MapMult : MonoBehaviour
                     }
                     if (check == 1)
                     {
-                        Transform fence_h = Instantiate(obsPrefab_h_r, temp, Quaternion.Euler(new Vector3(0, 0, 90))) as Transform;
+                        Transform fence_h = Instantiate(obsPrefab_h_r, obsPos, Quaternion.Euler(new Vector3(0, 0, 90))) as Transform;
                         fence_h.transform.localScale = new Vector3(2f, tileSize, 5);
                         check = 0;
                     }
                     else if (check == 0)
                     {
-                        Transform fence_h = Instantiate(obsPrefab_h_f, temp, Quaternion.Euler(new Vector3(0, 0, 90))) as Transform;
+                        Transform fence_h = Instantiate(obsPrefab_h_f, obsPos, Quaternion.Euler(new Vector3(0, 0, 90))) as Transform;
                         fence_h.transform.localScale = new Vector3(2f, tileSize, 5);
                     }
                 }
