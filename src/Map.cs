@@ -211,19 +211,19 @@ public void CheckTimerStage(){
 	40,68,25,29,72,37,34,63,54,75,38,43,118,46,148,96,51,67,66,41,76,48,85,59,123,61,110,74,39,
 	104,88};
 
-	foreach (int tmp in timemap)
+	foreach (int timeStage in timemap)
 		{		
-		if(tmp == StageCtrl.stage){
+		if(timeStage == StageCtrl.stage){
 			isTimerStart = true;
 		}
 		}
-} // InTimeStage
+} // CheckTimerStage
 
 public void CheckAlphaStage(){
 	if(StageCtrl.stage >= 141){
 		isAlphaStage = true;
 	}
-} // InAlphaStage
+} // CheckAlphaStage
 
 
 public IEnumerator SaveScore(int stage, int usernum, int best, int avg){
@@ -303,9 +303,9 @@ public void LoadData(){
 }
 
 public void ReviewCall(){
-	int size = EncryptedPlayerPrefs.GetInt("REVIEW",0);
+	int review = EncryptedPlayerPrefs.GetInt("REVIEW",0);
 
-	if(size == 0){
+	if(review == 0){
 		popup_review.SetActive(true);
 	}
 }
@@ -331,7 +331,7 @@ IEnumerator StartTouch(){
 		BoxCtrl4.touchable = true;
 		BoxCtrl5.touchable = true;
 
-} // YesTouch
+} // StartTouch
 
 public void setStageLevel () {
 	int stage = StageCtrl.stage;
@@ -1935,16 +1935,16 @@ for (int x=0 ; x < mapSize.x; x++) {
 	for(int b=0; b < starLength; b++){
 		if(x == starArr[b,0] && y == starArr[b,1]){
 			if(b == 0){
-				Transform tBuildingClone = Instantiate(star, starPosition, Quaternion.identity) as Transform;
-				tBuildingClone.localScale = Vector2.one * tileSize *0.8f;
+				Transform starClone = Instantiate(star, starPosition, Quaternion.identity) as Transform;
+				starClone.localScale = Vector2.one * tileSize *0.8f;
 			}
 			else if(b == 1){
-				Transform tBuildingClone = Instantiate(star, starPosition, Quaternion.identity) as Transform;
-				tBuildingClone.localScale = Vector2.one * tileSize *0.8f;
+				Transform starClone = Instantiate(star, starPosition, Quaternion.identity) as Transform;
+				starClone.localScale = Vector2.one * tileSize *0.8f;
 			}
 			else if(b >= 2){
-				Transform tBuildingClone = Instantiate(star, starPosition, Quaternion.identity) as Transform;
-				tBuildingClone.localScale = Vector2.one * tileSize *0.8f;
+				Transform starClone = Instantiate(star, starPosition, Quaternion.identity) as Transform;
+				starClone.localScale = Vector2.one * tileSize *0.8f;
 			}
 		}
 	} // for
@@ -1956,35 +1956,35 @@ for (int x=0 ; x < mapSize.x; x++) {
 public void MakeBall(){
 for (int x=0 ; x < mapSize.x; x++) {
 for (int y =0; y < mapSize.y; y++) {
-Vector3 holePosition = new Vector3(-mapSize.x/2 * tileSize+tileSize* 0.5f + x * tileSize +GenPos.x,
+Vector3 ballPosition = new Vector3(-mapSize.x/2 * tileSize+tileSize* 0.5f + x * tileSize +GenPos.x,
 -mapSize.y/2* tileSize +tileSize * 0.5f + tileSize* y+GenPos.y, -0.5f);
 
 	for(int a=0; a < ballLength; a++){
 		if(x == ballArr[a,0] && y == ballArr[a,1]){
 			if(a == 0){
-				ResetPosition = holePosition;
-				Transform tBuildingClone = Instantiate(ball, holePosition, Quaternion.identity) as Transform;
-				tBuildingClone.localScale = Vector3.one * tileSize *0.8f;
+				ResetPosition = ballPosition;
+				Transform ballClone = Instantiate(ball, ballPosition, Quaternion.identity) as Transform;
+				ballClone.localScale = Vector3.one * tileSize *0.8f;
 			}
 			else if(a == 1){
-				ResetPosition_BALL2 = holePosition;
-				Transform tBuildingClone = Instantiate(ball2, holePosition, Quaternion.identity) as Transform;
-				tBuildingClone.localScale = Vector3.one * tileSize *0.8f;
+				ResetPosition_BALL2 = ballPosition;
+				Transform ballClone = Instantiate(ball2, ballPosition, Quaternion.identity) as Transform;
+				ballClone.localScale = Vector3.one * tileSize *0.8f;
 			}
 			else if(a == 2){
-				ResetPosition_BALL3 = holePosition;
-				Transform tBuildingClone = Instantiate(ball3, holePosition, Quaternion.identity) as Transform;
-				tBuildingClone.localScale = Vector3.one * tileSize *0.8f;
+				ResetPosition_BALL3 = ballPosition;
+				Transform ballClone = Instantiate(ball3, ballPosition, Quaternion.identity) as Transform;
+				ballClone.localScale = Vector3.one * tileSize *0.8f;
 			}
 			else if(a == 3){
-				ResetPosition_BALL4 = holePosition;
-				Transform tBuildingClone = Instantiate(ball4, holePosition, Quaternion.identity) as Transform;
-				tBuildingClone.localScale = Vector3.one * tileSize *0.8f;
+				ResetPosition_BALL4 = ballPosition;
+				Transform ballClone = Instantiate(ball4, ballPosition, Quaternion.identity) as Transform;
+				ballClone.localScale = Vector3.one * tileSize *0.8f;
 			}
 			else if(a == 4){
-				ResetPosition_BALL5 = holePosition;
-				Transform tBuildingClone = Instantiate(ball5, holePosition, Quaternion.identity) as Transform;
-				tBuildingClone.localScale = Vector3.one * tileSize *0.8f;
+				ResetPosition_BALL5 = ballPosition;
+				Transform ballClone = Instantiate(ball5, ballPosition, Quaternion.identity) as Transform;
+				ballClone.localScale = Vector3.one * tileSize *0.8f;
 			}
 
 		}
@@ -1992,7 +1992,7 @@ Vector3 holePosition = new Vector3(-mapSize.x/2 * tileSize+tileSize* 0.5f + x * 
 } // y
 } // x
 
-} // BallMake
+} // MakeBall
 
 public void MakeWarp(){
 for (int x=0 ; x < mapSize.x; x++) {
@@ -2000,12 +2000,12 @@ for (int x=0 ; x < mapSize.x; x++) {
 	Vector3 warpPosition = new Vector3(-mapSize.x/2 * tileSize+tileSize* 0.5f + x * tileSize +GenPos.x,
 	-mapSize.y/2* tileSize +tileSize * 0.5f + tileSize* y+GenPos.y, -0.3f);
 		if(x == warp_1[0,0] && y == warp_1[0,1]){
-		Transform tBuildingClone = Instantiate(warp1, warpPosition, Quaternion.identity) as Transform;
-		tBuildingClone.localScale = Vector2.one * tileSize *0.8f;
+		Transform warpClone = Instantiate(warp1, warpPosition, Quaternion.identity) as Transform;
+		warpClone.localScale = Vector2.one * tileSize *0.8f;
 		}
 		else if(x == warp_2[0,0] && y == warp_2[0,1]){
-		Transform tBuildingClone = Instantiate(warp2, warpPosition, Quaternion.identity) as Transform;
-		tBuildingClone.localScale = Vector2.one * tileSize *0.8f;
+		Transform warpClone = Instantiate(warp2, warpPosition, Quaternion.identity) as Transform;
+		warpClone.localScale = Vector2.one * tileSize *0.8f;
 		}
 	} // for
 	}
@@ -2023,7 +2023,7 @@ for (int x=0 ; x < mapSize.x; x++) {
 } // MakeMap
 
 public void MakeRandObs(){
-int sss = Random.Range(1,15);
+int starCell = Random.Range(1,15);
 int num = 0;
 for (int x=0 ; x < mapSize.x; x++) {
 	for (int y =0; y < mapSize.y; y++) {
@@ -2033,33 +2033,33 @@ for (int x=0 ; x < mapSize.x; x++) {
 				
 				num++;
 
-				if(num == sss){
-				Vector3 holePosition = new Vector3
+				if(num == starCell){
+				Vector3 starPosition = new Vector3
 				(-mapSize.x/2 * tileSize+tileSize* 0.5f + x * tileSize +GenPos.x,
 				-mapSize.y/2* tileSize +tileSize * 0.5f + tileSize* y+GenPos.y, -0.1f);
-				Transform tBuildingClone = Instantiate(star, holePosition, Quaternion.identity) as Transform;
-				tBuildingClone.localScale = Vector2.one * tileSize *0.8f;
+				Transform starClone = Instantiate(star, starPosition, Quaternion.identity) as Transform;
+				starClone.localScale = Vector2.one * tileSize *0.8f;
 				}
 
 				if(x == 0 || x == mapSize.x-1){
 				Vector2 obsV = new Vector2
 				(-mapSize.x/2 * tileSize+tileSize* 0.5f + x * tileSize+GenPos.x,
 				-mapSize.y/2* tileSize + y * tileSize +GenPos.y);
-				Transform OClone = Instantiate(obsPrefab_h_r, obsV,Quaternion.Euler(new Vector3(0,0,90)))as Transform ;
-				OClone.transform.localScale = new Vector3(2,tileSize,6);
+				Transform obsClone = Instantiate(obsPrefab_h_r, obsV,Quaternion.Euler(new Vector3(0,0,90)))as Transform ;
+				obsClone.transform.localScale = new Vector3(2,tileSize,6);
 				}
 				else if(y == 0 || y == mapSize.y-1) {
 				Vector2 obsV_v = new Vector2
 				(-mapSize.x/2 * tileSize +x*tileSize+GenPos.x,
 				-mapSize.y/2* tileSize +tileSize / 2+y * tileSize+GenPos.y);
-				Transform OClone_v = Instantiate(obsPrefab_v_r, obsV_v,Quaternion.identity)
+				Transform obsClone_v = Instantiate(obsPrefab_v_r, obsV_v,Quaternion.identity)
 				as Transform;
-				OClone_v.transform.localScale = new Vector3(2,tileSize,6);
+				obsClone_v.transform.localScale = new Vector3(2,tileSize,6);
 				}
 				else { 
-					int sand = Random.Range(1,5);
-					Debug.Log("rnad :"+sand);
-					if(sand == 1){ // 끝 둘다 있음
+					int shape = Random.Range(1,5);
+					Debug.Log("rnad :"+shape);
+					if(shape == 1){ // 끝 둘다 있음
 						Vector2 obsV = new Vector2
 						(-mapSize.x/2 * tileSize+tileSize* 0.5f + x * tileSize+GenPos.x,
 						-mapSize.y/2* tileSize +tileSize*y+GenPos.y);
@@ -2067,49 +2067,49 @@ for (int x=0 ; x < mapSize.x; x++) {
 						(-mapSize.x/2 * tileSize +x*tileSize+GenPos.x,
 						-mapSize.y/2* tileSize +tileSize / 2+y * tileSize+GenPos.y);
 
-						Transform OClone = Instantiate(obsPrefab_h_r, obsV,Quaternion.Euler(new Vector3(0,0,90)))as Transform ;
-						OClone.transform.localScale = new Vector3(2,tileSize,6);
-						Transform OClone_v = Instantiate(obsPrefab_v_r, obsV_v,Quaternion.identity)
+						Transform obsClone = Instantiate(obsPrefab_h_r, obsV,Quaternion.Euler(new Vector3(0,0,90)))as Transform ;
+						obsClone.transform.localScale = new Vector3(2,tileSize,6);
+						Transform obsClone_v = Instantiate(obsPrefab_v_r, obsV_v,Quaternion.identity)
 						as Transform;
-						OClone_v.transform.localScale = new Vector3(2,tileSize,6);
+						obsClone_v.transform.localScale = new Vector3(2,tileSize,6);
 					}
-					else if(sand == 2){ // 시작, 끝
+					else if(shape == 2){ // 시작, 끝
 						Vector2 obsV = new Vector2
 						(-mapSize.x/2 * tileSize+tileSize* 0.5f + x * tileSize+GenPos.x,
 						-mapSize.y/2* tileSize +tileSize+y * tileSize+GenPos.y);
 						Vector2 obsV_v = new Vector2
 						(-mapSize.x/2 * tileSize +x*tileSize+GenPos.x,
 						-mapSize.y/2* tileSize +tileSize / 2+y * tileSize+GenPos.y);
-						Transform OClone = Instantiate(obsPrefab_h_r, obsV,Quaternion.Euler(new Vector3(0,0,90)))as Transform ;
-						OClone.transform.localScale = new Vector3(2,tileSize,6);
-						Transform OClone_v = Instantiate(obsPrefab_v_r, obsV_v,Quaternion.identity)
+						Transform obsClone = Instantiate(obsPrefab_h_r, obsV,Quaternion.Euler(new Vector3(0,0,90)))as Transform ;
+						obsClone.transform.localScale = new Vector3(2,tileSize,6);
+						Transform obsClone_v = Instantiate(obsPrefab_v_r, obsV_v,Quaternion.identity)
 						as Transform;
-						OClone_v.transform.localScale = new Vector3(2,tileSize,6);
+						obsClone_v.transform.localScale = new Vector3(2,tileSize,6);
 					}
-					else if(sand == 3){ // 시작(옆칸), 끝
+					else if(shape == 3){ // 시작(옆칸), 끝
 						Vector2 obsV = new Vector2
 						(-mapSize.x/2 * tileSize+tileSize* 0.5f + x * tileSize+GenPos.x,
 						-mapSize.y/2* tileSize + y * tileSize +GenPos.y);
 						Vector2 obsV_v = new Vector2
 						(-mapSize.x/2 * tileSize +x*tileSize+tileSize+GenPos.x,
 						-mapSize.y/2* tileSize +tileSize / 2+y * tileSize+GenPos.y);
-						Transform OClone = Instantiate(obsPrefab_h_r, obsV,Quaternion.Euler(new Vector3(0,0,90)))as Transform ;
-						OClone.transform.localScale = new Vector3(2,tileSize,6);
-						Transform OClone_v = Instantiate(obsPrefab_v_r, obsV_v,Quaternion.identity)
+						Transform obsClone = Instantiate(obsPrefab_h_r, obsV,Quaternion.Euler(new Vector3(0,0,90)))as Transform ;
+						obsClone.transform.localScale = new Vector3(2,tileSize,6);
+						Transform obsClone_v = Instantiate(obsPrefab_v_r, obsV_v,Quaternion.identity)
 						as Transform;
-						OClone_v.transform.localScale = new Vector3(2,tileSize,6);
+						obsClone_v.transform.localScale = new Vector3(2,tileSize,6);
 					}
-					else if(sand == 4){ // 윗칸, 끝(옆칸)
+					else if(shape == 4){ // 윗칸, 끝(옆칸)
 						Vector2 obsV = new Vector2
 						(-mapSize.x/2 * tileSize+tileSize* 0.5f + x * tileSize+GenPos.x,
 						-mapSize.y/2* tileSize +tileSize+y * tileSize+GenPos.y);
 						Vector2 obsV_v = new Vector2
 						(-mapSize.x/2 * tileSize +x*tileSize+tileSize+GenPos.x,
 						-mapSize.y/2* tileSize +tileSize / 2+y * tileSize+GenPos.y);
-						Transform OClone = Instantiate(obsPrefab_h_r, obsV,Quaternion.Euler(new Vector3(0,0,90)))as Transform ;
-						OClone.transform.localScale = new Vector3(2,tileSize,6);
-						Transform OClone_v = Instantiate(obsPrefab_v_r, obsV_v,Quaternion.identity)as Transform;
-						OClone_v.transform.localScale = new Vector3(2,tileSize,6);
+						Transform obsClone = Instantiate(obsPrefab_h_r, obsV,Quaternion.Euler(new Vector3(0,0,90)))as Transform ;
+						obsClone.transform.localScale = new Vector3(2,tileSize,6);
+						Transform obsClone_v = Instantiate(obsPrefab_v_r, obsV_v,Quaternion.identity)as Transform;
+						obsClone_v.transform.localScale = new Vector3(2,tileSize,6);
 					}
 				} // else	
 			} // if
@@ -2128,12 +2128,12 @@ for (int x=0 ; x < mapSize.x; x++) {
 	-mapSize.y/2* tileSize + tileSize / 2+y * tileSize+GenPos.y);
 	
 	if(x == 0){
-	Transform oBuildingClone = Instantiate(obsPrefab_v_r, obsPosition_v, Quaternion.identity) as Transform;
-	oBuildingClone.transform.localScale = new Vector3(2,tileSize,5);
+	Transform obsClone = Instantiate(obsPrefab_v_r, obsPosition_v, Quaternion.identity) as Transform;
+	obsClone.transform.localScale = new Vector3(2,tileSize,5);
 	}
 	else if(x == mapSize.x) {
-	Transform oBuildingClone = Instantiate(obsPrefab_v_r, obsPosition_v, Quaternion.identity) as Transform;
-	oBuildingClone.transform.localScale = new Vector3(2,tileSize,5);
+	Transform obsClone = Instantiate(obsPrefab_v_r, obsPosition_v, Quaternion.identity) as Transform;
+	obsClone.transform.localScale = new Vector3(2,tileSize,5);
 	}
 	else{
 	for(int d = 0 ; d < obsLength_v ; d++){
@@ -2143,13 +2143,13 @@ for (int x=0 ; x < mapSize.x; x++) {
 	} // for
 
 		if(check == 1){	// red stonewall
-			Transform oBuildingClone = Instantiate(obsPrefab_v_r, obsPosition_v, Quaternion.identity) as Transform;
-			oBuildingClone.transform.localScale = new Vector3(2,tileSize,5);
+			Transform obsClone = Instantiate(obsPrefab_v_r, obsPosition_v, Quaternion.identity) as Transform;
+			obsClone.transform.localScale = new Vector3(2,tileSize,5);
 			check = 0;
 		} // if
 		else if(check == 0){
-			Transform oBuildingClone = Instantiate(obsPrefab_v_f, obsPosition_v, Quaternion.identity) as Transform;
-			oBuildingClone.transform.localScale = new Vector3(2,tileSize,5);
+			Transform obsClone = Instantiate(obsPrefab_v_f, obsPosition_v, Quaternion.identity) as Transform;
+			obsClone.transform.localScale = new Vector3(2,tileSize,5);
 		}
 	} // else
 	} // for
@@ -2163,12 +2163,12 @@ for (int x=0 ; x < mapSize.x; x++) {
 	-mapSize.y/2* tileSize + y * tileSize +GenPos.y);
 
 	if(y == 0) {
-	Transform oBuildingClone = Instantiate(obsPrefab_h_r, obsPosition,Quaternion.Euler(new Vector3(0,0,90)))as Transform ;
-	oBuildingClone.transform.localScale = new Vector3(2,tileSize,5);
+	Transform obsClone = Instantiate(obsPrefab_h_r, obsPosition,Quaternion.Euler(new Vector3(0,0,90)))as Transform ;
+	obsClone.transform.localScale = new Vector3(2,tileSize,5);
 	}
 	else if(y == mapSize.y) {
-	Transform oBuildingClone = Instantiate(obsPrefab_h_r, obsPosition, Quaternion.Euler(new Vector3(0,0,90))) as Transform;
-	oBuildingClone.transform.localScale = new Vector3(2,tileSize,5);
+	Transform obsClone = Instantiate(obsPrefab_h_r, obsPosition, Quaternion.Euler(new Vector3(0,0,90))) as Transform;
+	obsClone.transform.localScale = new Vector3(2,tileSize,5);
 	}
 	else{
 	for(int d = 0 ; d < obsLength_h ; d++){
@@ -2179,31 +2179,31 @@ for (int x=0 ; x < mapSize.x; x++) {
 	}
 	
 		if(check == 1){
-			Transform oBuildingClone = Instantiate(obsPrefab_h_r, obsPosition, Quaternion.Euler(new Vector3(0,0,90)))as Transform ;
-			oBuildingClone.transform.localScale = new Vector3(2,tileSize,5);
+			Transform obsClone = Instantiate(obsPrefab_h_r, obsPosition, Quaternion.Euler(new Vector3(0,0,90)))as Transform ;
+			obsClone.transform.localScale = new Vector3(2,tileSize,5);
 			check = 0;
 		}
 		else if(check == 0){
-			Transform oBuildingClone = Instantiate(obsPrefab_h_f, obsPosition,Quaternion.Euler(new Vector3(0,0,90))) as Transform ;
-			oBuildingClone.transform.localScale = new Vector3(2,tileSize,5);
+			Transform obsClone = Instantiate(obsPrefab_h_f, obsPosition,Quaternion.Euler(new Vector3(0,0,90))) as Transform ;
+			obsClone.transform.localScale = new Vector3(2,tileSize,5);
 		}
 	} // else
 
 	} // y
 	} // x
 
-} // ObstacleMake
+} // MakeObstacle
 
 IEnumerator NumberUp(int score, int star){
 
 EncryptedPlayerPrefs.SetInt("STAR",star);
 uictrl.SendMessage("SetStarnum", SendMessageOptions.DontRequireReceiver);
 
-int fake = 0;
-while(fake <= score){
-	getstartxt.text = "X  " + fake;
+int shown = 0;
+while(shown <= score){
+	getstartxt.text = "X  " + shown;
 yield return new WaitForSeconds(0.03f);
-fake++;
+shown++;
 	}
 nextbtn.SetActive(true);
 } // NumberUP
@@ -2457,8 +2457,8 @@ int star = EncryptedPlayerPrefs.GetInt("STAR",0);
 
 		
 		if(GameObject.FindGameObjectWithTag("BALL") != null && GameObject.FindGameObjectWithTag("STAR") != null){
-		GameObject[] STAR = GameObject.FindGameObjectsWithTag("STAR");
-		foreach(GameObject targetObj in STAR){
+		GameObject[] stars = GameObject.FindGameObjectsWithTag("STAR");
+		foreach(GameObject targetObj in stars){
 		
 			if(Vector2.Distance(GameObject.FindGameObjectWithTag("BALL").transform.position, targetObj.transform.position) < 10){
 				if(star >= 0){
@@ -2524,8 +2524,8 @@ int star = EncryptedPlayerPrefs.GetInt("STAR",0);
 		}
 		
 	if(GameObject.FindGameObjectWithTag("BALL2") != null && GameObject.FindGameObjectWithTag("STAR") != null){
-		GameObject[] STAR = GameObject.FindGameObjectsWithTag("STAR");
-		foreach(GameObject targetObj2 in STAR){
+		GameObject[] stars = GameObject.FindGameObjectsWithTag("STAR");
+		foreach(GameObject targetObj2 in stars){
 			if(Vector2.Distance(GameObject.FindGameObjectWithTag("BALL2").transform.position, targetObj2.transform.position) < 10){
 				if(star >= 0){
 				isClear_pre = true;
@@ -2592,8 +2592,8 @@ int star = EncryptedPlayerPrefs.GetInt("STAR",0);
 		}
 		
 	if(GameObject.FindGameObjectWithTag("BALL3") != null && GameObject.FindGameObjectWithTag("STAR") != null){
-		GameObject[] STAR = GameObject.FindGameObjectsWithTag("STAR");
-		foreach(GameObject targetObj3 in STAR){
+		GameObject[] stars = GameObject.FindGameObjectsWithTag("STAR");
+		foreach(GameObject targetObj3 in stars){
 			if(Vector2.Distance(GameObject.FindGameObjectWithTag("BALL3").transform.position, targetObj3.transform.position) < 10){
 				if(star >= 0){
 				isClear_pre = true;
@@ -2658,8 +2658,8 @@ int star = EncryptedPlayerPrefs.GetInt("STAR",0);
 		}
 		
 	if(GameObject.FindGameObjectWithTag("BALL4") != null && GameObject.FindGameObjectWithTag("STAR") != null){
-		GameObject[] STAR = GameObject.FindGameObjectsWithTag("STAR");
-		foreach(GameObject targetObj4 in STAR){
+		GameObject[] stars = GameObject.FindGameObjectsWithTag("STAR");
+		foreach(GameObject targetObj4 in stars){
 			if(Vector2.Distance(GameObject.FindGameObjectWithTag("BALL4").transform.position, targetObj4.transform.position) < 10){
 				if(star >= 0){
 				isClear_pre = true;
@@ -2724,8 +2724,8 @@ int star = EncryptedPlayerPrefs.GetInt("STAR",0);
 		}
 
 	if(GameObject.FindGameObjectWithTag("BALL5") != null && GameObject.FindGameObjectWithTag("STAR") != null){
-		GameObject[] STAR = GameObject.FindGameObjectsWithTag("STAR");
-		foreach(GameObject targetObj5 in STAR){
+		GameObject[] stars = GameObject.FindGameObjectsWithTag("STAR");
+		foreach(GameObject targetObj5 in stars){
 			if(Vector2.Distance(GameObject.FindGameObjectWithTag("BALL5").transform.position, targetObj5.transform.position) < 10){
 				if(star >= 0){
 				isClear_pre = true;
