@@ -142,8 +142,7 @@ void Start () {
 	}
 
 	interstitial = new GoogleMobileAds.Api.InterstitialAd("ca-app-pub-XXXXXXXXXXXXXXXX/XXXXXXXXXX");
-	GoogleMobileAds.Api.AdRequest.Builder builder = new GoogleMobileAds.Api.AdRequest.Builder();
-    	GoogleMobileAds.Api.AdRequest request = builder.Build();
+	GoogleMobileAds.Api.AdRequest request = new GoogleMobileAds.Api.AdRequest.Builder().Build();
 
 	interstitial.LoadAd(request);
 
@@ -161,7 +160,7 @@ void Start () {
 	isClear = false;
 	isClear_pre = false;
 
-	GenPos = (Vector2)Gen.transform.position;
+	GenPos = Gen.transform.position;
 
 	setStageLevel();
 
@@ -293,9 +292,8 @@ public void SplitData(string www){
 
 
 public void SaveData(){
-	int stage_num = stage_best;
 
-	StartCoroutine(SaveScore(StageCtrl.stage, usernumber, stage_best, (stage_num * 2)));
+	StartCoroutine(SaveScore(StageCtrl.stage, usernumber, stage_best, stage_best * 2));
 }
 
 public void LoadData(){
@@ -1865,8 +1863,6 @@ public void setStageLevel () {
 		mapSize = new Vector2(10,15);
 		MakeMap();
 
-		int aaa = Random.Range(2,4);
-
 		obsArr = new int[,]{{0,1},{0,2},{0,3},{2,0},{2,4},{2,5},
 		{2,14},{3,7},{3,8},{4,9},{4,10},{5,11},{5,12},{6,0},{6,14},
 		{6,15},{6,14},{7,17},{7,18},{9,19},{9,20},{9,21}};
@@ -1936,15 +1932,15 @@ for (int x=0 ; x < mapSize.x; x++) {
 		if(x == starArr[b,0] && y == starArr[b,1]){
 			if(b == 0){
 				Transform starClone = Instantiate(star, starPosition, Quaternion.identity) as Transform;
-				starClone.localScale = Vector2.one * tileSize *0.8f;
+				starClone.localScale = Vector2.one * boxsize;
 			}
 			else if(b == 1){
 				Transform starClone = Instantiate(star, starPosition, Quaternion.identity) as Transform;
-				starClone.localScale = Vector2.one * tileSize *0.8f;
+				starClone.localScale = Vector2.one * boxsize;
 			}
 			else if(b >= 2){
 				Transform starClone = Instantiate(star, starPosition, Quaternion.identity) as Transform;
-				starClone.localScale = Vector2.one * tileSize *0.8f;
+				starClone.localScale = Vector2.one * boxsize;
 			}
 		}
 	} // for
@@ -1964,27 +1960,27 @@ Vector3 ballPosition = new Vector3(-mapSize.x/2 * tileSize+tileSize* 0.5f + x * 
 			if(a == 0){
 				ResetPosition = ballPosition;
 				Transform ballClone = Instantiate(ball, ballPosition, Quaternion.identity) as Transform;
-				ballClone.localScale = Vector3.one * tileSize *0.8f;
+				ballClone.localScale = Vector3.one * boxsize;
 			}
 			else if(a == 1){
 				ResetPosition_BALL2 = ballPosition;
 				Transform ballClone = Instantiate(ball2, ballPosition, Quaternion.identity) as Transform;
-				ballClone.localScale = Vector3.one * tileSize *0.8f;
+				ballClone.localScale = Vector3.one * boxsize;
 			}
 			else if(a == 2){
 				ResetPosition_BALL3 = ballPosition;
 				Transform ballClone = Instantiate(ball3, ballPosition, Quaternion.identity) as Transform;
-				ballClone.localScale = Vector3.one * tileSize *0.8f;
+				ballClone.localScale = Vector3.one * boxsize;
 			}
 			else if(a == 3){
 				ResetPosition_BALL4 = ballPosition;
 				Transform ballClone = Instantiate(ball4, ballPosition, Quaternion.identity) as Transform;
-				ballClone.localScale = Vector3.one * tileSize *0.8f;
+				ballClone.localScale = Vector3.one * boxsize;
 			}
 			else if(a == 4){
 				ResetPosition_BALL5 = ballPosition;
 				Transform ballClone = Instantiate(ball5, ballPosition, Quaternion.identity) as Transform;
-				ballClone.localScale = Vector3.one * tileSize *0.8f;
+				ballClone.localScale = Vector3.one * boxsize;
 			}
 
 		}
@@ -2001,11 +1997,11 @@ for (int x=0 ; x < mapSize.x; x++) {
 	-mapSize.y/2* tileSize +tileSize * 0.5f + tileSize* y+GenPos.y, -0.3f);
 		if(x == warp_1[0,0] && y == warp_1[0,1]){
 		Transform warpClone = Instantiate(warp1, warpPosition, Quaternion.identity) as Transform;
-		warpClone.localScale = Vector2.one * tileSize *0.8f;
+		warpClone.localScale = Vector2.one * boxsize;
 		}
 		else if(x == warp_2[0,0] && y == warp_2[0,1]){
 		Transform warpClone = Instantiate(warp2, warpPosition, Quaternion.identity) as Transform;
-		warpClone.localScale = Vector2.one * tileSize *0.8f;
+		warpClone.localScale = Vector2.one * boxsize;
 		}
 	} // for
 	}
@@ -2038,7 +2034,7 @@ for (int x=0 ; x < mapSize.x; x++) {
 				(-mapSize.x/2 * tileSize+tileSize* 0.5f + x * tileSize +GenPos.x,
 				-mapSize.y/2* tileSize +tileSize * 0.5f + tileSize* y+GenPos.y, -0.1f);
 				Transform starClone = Instantiate(star, starPosition, Quaternion.identity) as Transform;
-				starClone.localScale = Vector2.one * tileSize *0.8f;
+				starClone.localScale = Vector2.one * boxsize;
 				}
 
 				if(x == 0 || x == mapSize.x-1){
@@ -2241,43 +2237,43 @@ IEnumerator ShowScore(int movecount){
 
 	if(GPGSCtrl.instance.isLogin == true){
 		if (StageCtrl.stage == 11){
-		Social.ReportProgress("ACHIEVEMENT_ID_STAGE_11".ToString(), 100, (bool success) => {});
+		Social.ReportProgress("ACHIEVEMENT_ID_STAGE_11", 100, (bool success) => {});
 		}
 		else if (StageCtrl.stage == 21){
-		Social.ReportProgress("ACHIEVEMENT_ID_STAGE_21".ToString(), 100, (bool success) => {});
+		Social.ReportProgress("ACHIEVEMENT_ID_STAGE_21", 100, (bool success) => {});
 		}
 		else if (StageCtrl.stage == 31){
-		Social.ReportProgress("ACHIEVEMENT_ID_STAGE_31".ToString(), 100, (bool success) => {});
+		Social.ReportProgress("ACHIEVEMENT_ID_STAGE_31", 100, (bool success) => {});
 		}
 
 		else if (StageCtrl.stage == 41){
-		Social.ReportProgress("ACHIEVEMENT_ID_STAGE_41".ToString(), 100, (bool success) => {});
+		Social.ReportProgress("ACHIEVEMENT_ID_STAGE_41", 100, (bool success) => {});
 		}
 
 		else if (StageCtrl.stage == 51){
-		Social.ReportProgress("ACHIEVEMENT_ID_STAGE_51".ToString(), 100, (bool success) => {});
+		Social.ReportProgress("ACHIEVEMENT_ID_STAGE_51", 100, (bool success) => {});
 		}
 
 		else if (StageCtrl.stage == 61){
-		Social.ReportProgress("ACHIEVEMENT_ID_STAGE_61".ToString(), 100, (bool success) => {});
+		Social.ReportProgress("ACHIEVEMENT_ID_STAGE_61", 100, (bool success) => {});
 		}
 		else if (StageCtrl.stage == 71){
-		Social.ReportProgress("ACHIEVEMENT_ID_STAGE_71".ToString(), 100, (bool success) => {});
+		Social.ReportProgress("ACHIEVEMENT_ID_STAGE_71", 100, (bool success) => {});
 		}
 		else if (StageCtrl.stage == 81){
-		Social.ReportProgress("ACHIEVEMENT_ID_STAGE_81".ToString(), 100, (bool success) => {});
+		Social.ReportProgress("ACHIEVEMENT_ID_STAGE_81", 100, (bool success) => {});
 		}
 		else if (StageCtrl.stage == 91){
-		Social.ReportProgress("ACHIEVEMENT_ID_STAGE_91".ToString(), 100, (bool success) => {});
+		Social.ReportProgress("ACHIEVEMENT_ID_STAGE_91", 100, (bool success) => {});
 		}
 		else if (StageCtrl.stage == 101){
-		Social.ReportProgress("ACHIEVEMENT_ID_STAGE_101".ToString(), 100, (bool success) => {});
+		Social.ReportProgress("ACHIEVEMENT_ID_STAGE_101", 100, (bool success) => {});
 		}
 		else if (StageCtrl.stage == 111){
-		Social.ReportProgress("ACHIEVEMENT_ID_STAGE_111".ToString(), 100, (bool success) => {});
+		Social.ReportProgress("ACHIEVEMENT_ID_STAGE_111", 100, (bool success) => {});
 		}
 		else if (StageCtrl.stage == 121){
-		Social.ReportProgress("ACHIEVEMENT_ID_STAGE_121".ToString(), 100, (bool success) => {});
+		Social.ReportProgress("ACHIEVEMENT_ID_STAGE_121", 100, (bool success) => {});
 		}
 	}
 
