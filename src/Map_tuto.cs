@@ -68,8 +68,7 @@ public class Map_tuto : MonoBehaviour
 
         istutostart = false;
 
-        // Box size is 80% of a tile; with tileSize 2 this is 1.6, the same 0.8 factor used when
-        // scaling boxes, stars and warps.
+        // Box size is 80% of a tile (1.6 with tileSize 2); boxes, stars and warps are scaled to it.
         boxsize = tileSize * 0.8f;
         // isClear is static, so a value left over from an earlier run is cleared here.
         isClear = false;
@@ -81,7 +80,7 @@ public class Map_tuto : MonoBehaviour
         BoxCtrl_tuto.moveReset();
         BoxCtrl2_tuto.moveReset();
 
-        sfx = GetComponent<AudioSource>() as AudioSource;
+        sfx = GetComponent<AudioSource>();
     }
 
     /// <summary>
@@ -137,15 +136,15 @@ public class Map_tuto : MonoBehaviour
         BoxCtrl_tuto.moveReset();
         BoxCtrl2_tuto.moveReset();
         /* Remove Obstacles */
-        GameObject[] Ds = GameObject.FindGameObjectsWithTag("OBSTACLE");
+        GameObject[] obstacles = GameObject.FindGameObjectsWithTag("OBSTACLE");
 
-        foreach (GameObject D in Ds)
-            Destroy(D);
+        foreach (GameObject obstacle in obstacles)
+            Destroy(obstacle);
 
-        GameObject[] DD = GameObject.FindGameObjectsWithTag("WALL");
+        GameObject[] walls = GameObject.FindGameObjectsWithTag("WALL");
 
-        foreach (GameObject D in DD)
-            Destroy(D);
+        foreach (GameObject wall in walls)
+            Destroy(wall);
 
         /* Remove Balls */
         GameObject[] balls = GameObject.FindGameObjectsWithTag("BALL");
@@ -167,19 +166,18 @@ public class Map_tuto : MonoBehaviour
             Destroy(ball2);
 
         /* Remove Map */
-        GameObject[] Map = GameObject.FindGameObjectsWithTag("MAP");
+        GameObject[] tiles = GameObject.FindGameObjectsWithTag("MAP");
 
-        foreach (GameObject D in Map)
-            Destroy(D);
+        foreach (GameObject tile in tiles)
+            Destroy(tile);
     }
 
     /// <summary>
     /// Builds one tutorial grid. MakeMap must run after mapSize is set, and each Make call must run
     /// after its own array and length are set. Stages other than 1 to 3 build nothing.
     /// </summary>
-    public void setStageLevel(int _stage)
+    public void setStageLevel(int stage)
     { //Move Map & Items
-        int stage = _stage;
         if (stage == 1)
         {
             mapSize = new Vector2(2, 2);
@@ -297,18 +295,18 @@ public class Map_tuto : MonoBehaviour
                         if (k == 0)
                         {
                             Transform _star1 = Instantiate(star, Pos, Quaternion.identity) as Transform;
-                            _star1.localScale = Vector2.one * tileSize * 0.8f;
+                            _star1.localScale = Vector2.one * boxsize;
                         }
 
                         else if (k == 1)
                         {
                             Transform _star1 = Instantiate(star, Pos, Quaternion.identity) as Transform;
-                            _star1.localScale = Vector2.one * tileSize * 0.8f;
+                            _star1.localScale = Vector2.one * boxsize;
                         }
                         else if (k == 2)
                         {
                             Transform _star1 = Instantiate(star, Pos, Quaternion.identity) as Transform;
-                            _star1.localScale = Vector2.one * tileSize * 0.8f;
+                            _star1.localScale = Vector2.one * boxsize;
                         }
                     }
                 }
@@ -337,14 +335,14 @@ public class Map_tuto : MonoBehaviour
                         {
                             ResetPosition = Pos;
                             Transform _ball = Instantiate(ball, Pos, Quaternion.identity) as Transform;
-                            _ball.localScale = Vector3.one * tileSize * 0.8f;
+                            _ball.localScale = Vector3.one * boxsize;
 
                         }
                         else if (k == 1)
                         {
                             ResetPosition_BALL2 = Pos;
                             Transform _ball = Instantiate(ball2, Pos, Quaternion.identity) as Transform;
-                            _ball.localScale = Vector3.one * tileSize * 0.8f;
+                            _ball.localScale = Vector3.one * boxsize;
                         }
 
                     }
@@ -367,13 +365,12 @@ public class Map_tuto : MonoBehaviour
                 if (i == warp_1[0, 0] && j == warp_1[0, 1])
                 {
                     Transform _warp = Instantiate(warp1, Pos, Quaternion.identity) as Transform;
-                    Vector2 _ballSize = new Vector2(1 / _warp.localScale.x, 1 / _warp.localScale.y);
-                    _warp.localScale = Vector2.one * tileSize * 0.8f;
+                    _warp.localScale = Vector2.one * boxsize;
                 }
                 else if (i == warp_2[0, 0] && j == warp_2[0, 1])
                 {
                     Transform _warp = Instantiate(warp2, Pos, Quaternion.identity) as Transform;
-                    _warp.localScale = Vector2.one * tileSize * 0.8f;
+                    _warp.localScale = Vector2.one * boxsize;
                 }
             }
         }
