@@ -81,9 +81,7 @@ public class MenuCtrl : MonoBehaviour
 		bPaused = false;
 		
 		bannerView = new BannerView("AD_UNIT_ID_PLACEHOLDER", AdSize.SmartBanner, AdPosition.Bottom);
-		AdRequest.Builder adRequestBuilder = new AdRequest.Builder();
-
-		AdRequest req = adRequestBuilder.Build();
+		AdRequest req = new AdRequest.Builder().Build();
 		bannerView.LoadAd(req);
 		bannerView.Show();
 
@@ -206,7 +204,7 @@ public class MenuCtrl : MonoBehaviour
 			
 			win.text = ""+user_win;
 			lose.text = ""+user_lose;
-			Record.gameObject.SetActive (true);
+			Record.SetActive (true);
 		}
 	}
 
@@ -326,7 +324,7 @@ public class MenuCtrl : MonoBehaviour
 				// An empty or "Default" ID opens the ID entry popup instead of the match popup.
 				if (Pref.GetComponent<PlayPrefCtrl> ().user_id.Equals ("Default") || Pref.GetComponent<PlayPrefCtrl> ().user_id.Equals (string.Empty)) {
 					Debug.Log ("Default");
-					MakeID.gameObject.SetActive (true);
+					MakeID.SetActive (true);
 				} else {
 				
 					user_win = EncryptedPlayerPrefs.GetInt("WIN", 0);
@@ -336,7 +334,7 @@ public class MenuCtrl : MonoBehaviour
 					// comparison below is then false, no class is stored and the display falls
 					// back to the saved or default class. Example: 7 wins, 3 losses gives 0.7,
 					// which is A class.
-					float rate = (float)user_win / (float)(user_win + user_lose);
+					float rate = (float)user_win / (user_win + user_lose);
 
 					if(rate >= 0.7f){
 						EncryptedPlayerPrefs.SetString("CLASS","A class");
