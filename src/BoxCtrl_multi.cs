@@ -83,7 +83,7 @@ public class BoxCtrl_multi : MonoBehaviour {
         // Registering this script as the observed component is what makes Photon call
         // OnPhotonSerializeView.
         pv.ObservedComponents[0] = this;
-        count.text = "" + (movecount);
+        count.text = "" + movecount;
 
         if(pv.isMine)
         {
@@ -91,10 +91,10 @@ public class BoxCtrl_multi : MonoBehaviour {
         }
         else
         {
-            this.transform.gameObject.tag = "YOU";
+            gameObject.tag = "YOU";
             // Without a collider here, touch and obstacle raycasts on this client can never hit
             // the opponent's ball, so it can be neither swiped nor slid against.
-            Object.Destroy(this.transform.gameObject.GetComponent<Collider>()); //상대는 충돌 없도록
+            Object.Destroy(GetComponent<Collider>()); //상대는 충돌 없도록
         }
         // Until the first position arrives, the opponent's ball tweens toward its own spawn point
         // rather than toward the origin.
